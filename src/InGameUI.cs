@@ -69,7 +69,7 @@ public class InGameUI : MonoBehaviour {
 			}
 			if (GUI.Button(new Rect(Screen.width / 2 - Screen.width * 0.15f, Screen.height * 0.55f, Screen.width * 0.3f, Screen.height * 0.15f), "Restart")){
 				SoundController.Instance.PlayClick();
-				// Restart from the pause panel skips SetStats. Here only Quit saves the run.
+				SetStats();
 				Application.LoadLevel("Scene");
 			}
 			

@@ -34,10 +34,9 @@ public class MainMenuManager : MonoBehaviour {
 		credits = PlayerPrefs.GetInt("AllCoins");
 		
 		Initialize ();
-		// Both reads use the same "Sound" key, so soundState and the mute flag start equal;
-		// soundState true means muted, which the Options label shows as "ON".
+		// Both reads use the same "Sound" key: soundState true is sound on, so mute is its opposite.
 		soundState = Load.LoadBool ("Sound");
-		SoundController.Instance.mute = Load.LoadBool ("Sound");
+		SoundController.Instance.mute = !Load.LoadBool ("Sound");
 	}
 
 	// Обновление
@@ -182,16 +181,14 @@ public class MainMenuManager : MonoBehaviour {
 
 			// Кнопка додекаэдр
 			if (GUI.Button (new Rect (Screen.width - Screen.height * .45f, Screen.height *.3f, Screen.height *.4f, Screen.height * .12f), "Dodecahedr")) {
-				// The button label and index differ here: index 2 is saved as "icosahedr" and
-				// index 1 as "dodecahedr" by ModelSwitcher.Init.
-				SelectModel(2);
+				SelectModel(1);
                 SoundController.Instance.PlayClick(); // Play sound effect
             }
 
 			// Кнопка икосаэдр
 			if (GUI.Button (new Rect (Screen.width - Screen.height * .45f, Screen.height *.45f, Screen.height *.4f, Screen.height * .12f), "Icosahedr")) {
                 SoundController.Instance.PlayClick(); // Play sound effect
-				SelectModel(1);
+				SelectModel(2);
 			}
 
 			GUI.skin.button.fontSize = (int)(defaultFontSize * 1.3f);
@@ -257,7 +254,7 @@ public class MainMenuManager : MonoBehaviour {
                 // and live values cannot drift apart.
                 soundState = !soundState;
 				Save.SaveBool("Sound",soundState);
-				SoundController.Instance.mute = Load.LoadBool("Sound");
+				SoundController.Instance.mute = !Load.LoadBool("Sound");
 				print ("You clicked the Shop button!");
 			}
 			

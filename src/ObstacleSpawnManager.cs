@@ -110,6 +110,7 @@ public class ObstacleSpawnManager : MonoBehaviour {
         _oc.line = transform.GetChild(_lineNum);
         _oc.quadNumber = transform.GetChild(_lineNum).childCount - _quadNum;
         _oc.trailLength = trailLength;
+        _oc._defaultColor = _defaultColor;
 
         for (int i = 0; i < trailLength; i++) {
             // The blend weight falls from 1 at the head toward 1/trailLength at the tail; with 6
