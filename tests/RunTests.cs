@@ -82,7 +82,7 @@ public class RunTests {
 		Game.Do("wait 15");
 		Assert.True(Cube.coins > 0);
 		Assert.Equal(Cube.coins, Game.Count("[sound] crystal"));
-		Assert.DoesNotContain(Game.All("coin"), c => Vector3.Distance(c.transform.position, Cube.transform.position) < 0.6f);
+		Assert.DoesNotContain(Game.All("coin"), c => (c.transform.position - Cube.transform.position).magnitude < 0.6f);
 	}
 
 	static float CrashRun() {
