@@ -116,15 +116,15 @@ public class JobTests {
 		ColorSwitcher text = Game.Get<ColorSwitcher>("DistanceText");
 		int colour = text.index;
 		float lastX = float.NaN;
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < 20; i++) {
 			Game.Do("wait 0.75");
 			GameObject newest = Game.All("Cube").Last();
-			Assert.NotEqual(lastX, newest.transform.position.x);
-			lastX = newest.transform.position.x;
+			Assert.NotEqual(lastX, System.MathF.Round(newest.transform.position.x));
+			lastX = System.MathF.Round(newest.transform.position.x);
 		}
 		Assert.InRange(Game.All("Cube").Count, 2, 4);
 		Assert.NotEqual(Quaternion.identity.q, Game.All("Cube")[0].transform.rotation.q);
-		Assert.Equal((colour + 1) % 3, text.index);
+		Assert.Equal((colour + 2) % 3, text.index);
 		Color halo = Game.Get<ColorSwitcher>("Halo").current, light = Game.Get<Light>("Halo").color;
 		Assert.InRange(light.r + light.g + light.b, halo.r + halo.g + halo.b - 0.05f, halo.r + halo.g + halo.b + 0.05f);
 		Assert.NotEqual(new Color(1, 1, 1, 1), light);
