@@ -22,6 +22,10 @@ public class JobTests {
 		Assert.StartsWith("<logo", Game.Screen);
 		Game.Do("wait 0.6");
 		Assert.Contains("[START!]", Game.Screen);
+		Game.Start();
+		PlayerPrefs.SetInt("Resolution", 8);
+		Game.Do("wait 0.1");
+		Assert.Equal(new[] { 1680, 945 }, new[] { Screen.width, Screen.height });
 	}
 
 	[Fact]
