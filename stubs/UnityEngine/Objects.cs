@@ -19,7 +19,7 @@ namespace UnityEngine {
 			GameObject clone = Engine.Clone(source, position, rotation);
 			return original is GameObject ? clone : (Object)clone.components[source.components.IndexOf((Component)original)];
 		}
-		public static void Destroy(Object obj) { Engine.destroying.Add(Owner(obj)); }
+		public static void Destroy(Object obj) { Engine.destroying.Add((GameObject)obj); }
 		public static void DontDestroyOnLoad(Object target) { Owner(target).kept = true; }
 	}
 
