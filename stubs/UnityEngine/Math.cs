@@ -133,7 +133,7 @@ namespace UnityEngine {
 
 		// As in the engine, the int max is left out, and a max not above min gives min.
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
-		public static float value { get { return (float)rng.NextDouble(); } }
+		internal static float value { get { return (float)rng.NextDouble(); } }
 
 		public static Vector3 insideUnitSphere {
 			get {
