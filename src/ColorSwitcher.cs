@@ -11,7 +11,7 @@ public class ColorSwitcher : MonoBehaviour {
 		InvokeRepeating("ChangeColor", 0.0f, 6.0f);
 
 		if (startFromRandomIndex){
-			index = Random.Range(0, avaibleColors.Length-1);
+			index = Random.Range(0, avaibleColors.Length);
 		}
 	}
 	int counter;

@@ -49,7 +49,7 @@ public class InGameUI : MonoBehaviour {
 			// Called on every GUI pass while paused, not just once.
 			admob.Activate();
 			GUI.skin.label.fontSize = (int)defaultFontSize * 2;
-			GUI.color = new Color(1, 1, 1, 150);
+			GUI.color = new Color(1, 1, 1, 150 / 255f);
 			GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
 			GUI.color = new Color(255, 255, 255, 255);
 			
@@ -91,7 +91,7 @@ public class InGameUI : MonoBehaviour {
 			admob.Activate();
 
 			
-			GUI.color = new Color(1, 1, 1, 150);
+			GUI.color = new Color(1, 1, 1, 150 / 255f);
 			GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
 			GUI.color = new Color(255, 255, 255, 255);
 

@@ -139,7 +139,7 @@ public class ObstacleSpawnManager : MonoBehaviour {
                 }
                 else {
                     if (_matrix[x - 2].y != 0 && Mathf.Abs(_matrix[x].y - _matrix[x - 2].y) < distance) {
-                        if (_matrix[x].y + (distance - Mathf.Abs(_matrix[x].y - _matrix[x - 2].y)) + trailLength <= _matrix[x].y) {
+                        if (_matrix[x].y + (distance - Mathf.Abs(_matrix[x].y - _matrix[x - 2].y)) + trailLength <= transform.GetChild((int)_matrix[x].x).childCount) {
                             _matrix[x].y += distance - Mathf.Abs(_matrix[x].y - _matrix[x - 2].y);
                         }
                         else {
