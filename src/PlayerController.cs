@@ -4,7 +4,7 @@ using UnityEngine;
 /// Moves forward every fixed step while turning toward the next path point reached by trigger.
 /// </summary>
 public class PlayerController : MonoBehaviour {
-    Vector3 _tartgetPosition;
+    Vector3 _targetPosition;
     Quaternion _direction = Quaternion.identity;
     Vector3 _position;
     Vector3 LookDirection = Vector3.right;
@@ -18,7 +18,7 @@ public class PlayerController : MonoBehaviour {
         distance = 0;
         spawner = GameObject.Find("Spawner").GetComponent<SectionSpawnManager>();
         _direction = transform.rotation;
-        _tartgetPosition = transform.position + Vector3.right;
+        _targetPosition = transform.position + Vector3.right;
     }
 
     void FixedUpdate() {
@@ -29,8 +29,8 @@ public class PlayerController : MonoBehaviour {
     }
 
     void Translate() {
-        _position = _tartgetPosition;
-        LookDirection = _tartgetPosition - transform.position;
+        _position = _targetPosition;
+        LookDirection = _targetPosition - transform.position;
         // Only yaw is used; angles above 180 are mapped to the negative side so turns take the
         // short way.
         float angle = Quaternion.FromToRotation(transform.forward, LookDirection).eulerAngles.y;
@@ -48,7 +48,7 @@ public class PlayerController : MonoBehaviour {
         if (other.tag == "PathPoint") {
             pathPoint = other.GetComponent<PathPointInfo>();
             _direction = pathPoint.nextPoint.transform.rotation;
-            _tartgetPosition = pathPoint.nextPoint.transform.position;
+            _targetPosition = pathPoint.nextPoint.transform.position;
         }
         // The "End" trigger adds the next track section ahead.
         if (other.name == "End") {
