@@ -47,8 +47,8 @@ public class PlayerController : MonoBehaviour {
     void OnTriggerEnter(Collider other) {
         if (other.tag == "PathPoint") {
             pathPoint = other.GetComponent<PathPointInfo>();
-            _direction = pathPoint.nextPoint.transform.rotation;
-            _targetPosition = pathPoint.nextPoint.transform.position;
+            _direction = pathPoint.nextPoint.rotation;
+            _targetPosition = pathPoint.nextPoint.position;
         }
         // The "End" trigger adds the next track section ahead.
         if (other.name == "End") {
