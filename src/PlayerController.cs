@@ -52,7 +52,7 @@ public class PlayerController : MonoBehaviour {
         }
         // The "End" trigger adds the next track section ahead.
         if (other.name == "End") {
-            spawner.SpawnSestion();
+            spawner.SpawnSection();
         }
     }
 

@@ -9,7 +9,7 @@ public class SectionSpawnManager : MonoBehaviour {
 
 	// Called when the player enters a section's "End". The section just passed moves ahead of the
 	// last one; switching it off and on again clears its obstacles and spawns new ones.
-	public void SpawnSestion(){
+	public void SpawnSection(){
 		Transform section = transform.GetChild(passed);
 		Transform end = transform.GetChild((passed + transform.childCount - 1) % transform.childCount).FindChild("End");
 		section.gameObject.SetActive(false);
