@@ -58,7 +58,7 @@ public class InGameUI : MonoBehaviour {
 			
 			GUI.Label(new Rect(Screen.width / 2 - Screen.width * 0.2f, Screen.height * 0.05f, Screen.width * 0.4f, Screen.height * 0.15f), "Best Distance " + PlayerPrefs.GetInt("BestDistance"));
 			GUI.Label(new Rect(Screen.width / 4, Screen.height * 0.15f, Screen.width * 0.5f, Screen.height * 0.15f), "Distance " + (int)(GetComponent<PlayerController>().distance));
-			GUI.Label(new Rect(Screen.width / 4, Screen.height * 0.25f, Screen.width * 0.5f, Screen.height * 0.15f), "CR: " + ((CubeController)player.GetComponent<CubeController>()).coins);
+			GUI.Label(new Rect(Screen.width / 4, Screen.height * 0.25f, Screen.width * 0.5f, Screen.height * 0.15f), "CR: " + player.GetComponent<CubeController>().coins);
 			
 			GUI.skin.button.fontSize = (int)(defaultFontSize * 2);
 			
@@ -106,7 +106,7 @@ public class InGameUI : MonoBehaviour {
 			GUI.skin.label.fontSize = (int)(defaultFontSize * 2);
 			GUI.Label(new Rect(Screen.width / 2 - Screen.width * 0.2f, Screen.height * 0.18f, Screen.width * 0.4f, Screen.height * 0.15f), "Best Distance: " + PlayerPrefs.GetInt("BestDistance"));
 			GUI.Label(new Rect(Screen.width / 2 - Screen.height * 0.25f, Screen.height * 0.325f, Screen.height * 0.5f, Screen.height * 0.15f), "Distance: " + (int)(GetComponent<PlayerController>().distance));
-			GUI.Label(new Rect(Screen.width / 2 - Screen.height * 0.25f, Screen.height * 0.45f, Screen.height * 0.5f, Screen.height * 0.15f), "CR: " + ((CubeController)player.GetComponent<CubeController>()).coins);
+			GUI.Label(new Rect(Screen.width / 2 - Screen.height * 0.25f, Screen.height * 0.45f, Screen.height * 0.5f, Screen.height * 0.15f), "CR: " + player.GetComponent<CubeController>().coins);
 			
 			GUI.skin.button.fontSize = (int)(defaultFontSize * 2);
 			if (GUI.Button(new Rect(Screen.width / 2 - Screen.width * 0.2f, Screen.height * 0.56f, Screen.width * 0.4f, Screen.height * 0.15f), "Restart")){
@@ -135,6 +135,6 @@ public class InGameUI : MonoBehaviour {
 		}
 		PlayerPrefs.SetInt("CurrDistance", ((int)GetComponent<PlayerController>().distance));
 		
-		PlayerPrefs.SetInt("AllCoins", PlayerPrefs.GetInt("AllCoins") + ((CubeController)player.GetComponent<CubeController>()).coins);
+		PlayerPrefs.SetInt("AllCoins", PlayerPrefs.GetInt("AllCoins") + player.GetComponent<CubeController>().coins);
 	}
 }
