@@ -30,7 +30,7 @@ public class FallingObjController : MonoBehaviour {
 		}
 		lastInstantiationPointIndex = randPoint;
 
-		GameObject obj = Instantiate(cube, transform.GetChild(randPoint).position, Quaternion.identity) as GameObject;
+		Instantiate(cube, transform.GetChild(randPoint).position, Quaternion.identity);
 	}
 	void OnTriggerEnter(Collider other){
 		switch(other.tag){
