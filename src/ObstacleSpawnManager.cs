@@ -46,13 +46,13 @@ public class ObstacleSpawnManager : MonoBehaviour {
         for (int i = 0; i < transform.childCount; i++) { //linesPerRow
             int currentObjectIndex = 0;
             int currentObjectInObstaclesPerLineIndex = 0;
-            int _quadNum = transform.GetChild(i).childCount;
+            int _quadCount = transform.GetChild(i).childCount;
 
             for (int i1 = 0; i1 < obstaclesPerLine; i1++) {
                 // Each pick starts at least trailLength quads past the previous one and stays
                 // inside this pick's share of the line; with 40 quads and 2 per line the limits
                 // are 20 and 40.
-                int _objectNumber = Random.Range(currentObjectInObstaclesPerLineIndex + trailLength, _quadNum / obstaclesPerLine * (currentObjectIndex + 1));
+                int _objectNumber = Random.Range(currentObjectInObstaclesPerLineIndex + trailLength, _quadCount / obstaclesPerLine * (currentObjectIndex + 1));
                 if (_objectNumber - currentObjectInObstaclesPerLineIndex < trailLength) {
                     _objectNumber += trailLength - (_objectNumber - currentObjectInObstaclesPerLineIndex);
                 }
@@ -65,7 +65,7 @@ public class ObstacleSpawnManager : MonoBehaviour {
                 currentObjectIndex++;
             }
             if (i % 2 > 0) {
-                for (int z = 0; z < _quadNum; z++) {
+                for (int z = 0; z < _quadCount; z++) {
                     // Octaedrs go only on odd lines, every fourth quad, each delayed by its quad
                     // index in fixed steps.
                     if (z  % 4 == 0 && Random.Range(0, 100) <= octaedrSpawnPercent ) {
