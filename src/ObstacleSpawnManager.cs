@@ -125,7 +125,7 @@ public class ObstacleSpawnManager : MonoBehaviour {
     /// </summary>
     Vector2[] RebuildMatrix(Vector2[] _matrix) {
         int distance = 4;
-        for (int x = 2; x < 24; x++) {
+        for (int x = 2; x < _matrix.Length; x++) {
             if (_matrix[x].y != 0) {
                 if (x % 2 == 0) {
                     if (_matrix[x - 2].y != 0 && Mathf.Abs(_matrix[x].y - _matrix[x - 2].y) < distance) {
