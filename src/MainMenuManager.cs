@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class MainMenuManager : MonoBehaviour {
 	public enum mainMenuState {main, shopMain, shopModels, options, quality};
-	public int credits;                 // Playerd credits
-	public Texture2D buttonNormal;      // Sttandard button texture
+	public int credits;                 // Player credits
+	public Texture2D buttonNormal;      // Standard button texture
 	public Texture2D boxNormal;         // Standard box texture
-	public Texture2D buttonFocused;     // Pressed버튼 텍스처
+	public Texture2D buttonFocused;     // Pressed button texture
 	public Font mainFont;               // Main menu font
 	public ModelSwitcher models;        // Player ships class reference
 	private float defaultFontSize;      // 폰트 크기
