@@ -205,10 +205,9 @@ public class MainMenuManager : MonoBehaviour {
 							// Field 4 is the paid flag; bool.Parse accepts "true" and "True"
 							// alike.
 							modelsInfo[4] = "true";
-							string strModel = "M" + modelsInfo[0];
 							// The key "M" plus the model number matches the key SelectModel and
 							// ModelSwitcher read from.
-							Save.SaveStringArray(strModel, modelsInfo);
+							Save.SaveStringArray("M" + modelsInfo[0], modelsInfo);
 							paid = true;
 							// Buying also applies the model, so a purchase and its selection are
 							// saved together.
