@@ -23,7 +23,6 @@ public class CubeController : MonoBehaviour {
 		frameCounter++;
 		_forward = Vector3.Cross(rayPoint.right, hit.normal);
 		Quaternion cubeRot = Quaternion.LookRotation(_forward, hit.normal);
-		cubeRot = Quaternion.Euler(cubeRot.eulerAngles.x , cubeRot.eulerAngles.y, cubeRot.eulerAngles.z);
 		// Eases 10% per step toward the surface pose, keeping the cube 0.6 units above the hit
 		// point.
 		transform.rotation = Quaternion.Slerp(transform.rotation, cubeRot, 0.1f);
